@@ -1,0 +1,41 @@
+using UnityEngine;
+
+
+namespace PlatformService.Internal
+{
+    /// <summary>
+    /// Lazily created singleton that wraps the platform's native service bridge.
+    /// </summary>
+    public abstract class ServiceBridgeNative
+    {
+        static ServiceBridgeNative instance = null;
+
+        public abstract void callService(string callId, string serviceId, string data);
+
+        public abstract bool isServiceExist(string serviceId);
+
+
+        protected ServiceBridgeNative()
+        {
+      
+        }
+
+        public static ServiceBridgeNative getInstance()
+        {
+            if (instance == null)
+            {
+                // In the editor no native calls are made; outside the editor the Android bridge is
+                // always used.
+                if (Application.isEditor)
+                {
+                    instance = new ServiceBridgeNativeNone();
+                }
+                else
+                {
+                    instance = new ServiceBridgeNativeAndroid();
+                }
+            }
+            return instance;
+        }
+    }
+}
