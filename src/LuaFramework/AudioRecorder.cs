@@ -105,6 +105,9 @@ namespace LuaFramework
 
             curAudioLength = recordTime;
 
+            recordData = new float[pos * clip.channels];
+            clip.GetData(recordData, 0);
+
             if (saveDataToFile)
             {
                 // Passing pos writes only the recorded samples, not the whole lengthSec buffer.
@@ -256,10 +259,14 @@ namespace LuaFramework
         }
 
         /// <summary>
-        /// Always decompresses, whatever needCompress says, so path must hold data written in
-        /// compressed form.
+        /// Decompresses only when needCompress is set, as saveClipData compresses only then.
         /// </summary>
         public AudioClip LoadAudioClip(string path) {
+
+            if (!needCompress)
+            {
+                return WavUtility.ToAudioClip(File.ReadAllBytes(path), 0, "wav");
+            }
 
             Stream srcStream = new FileStream(path, FileMode.Open);
             Stream desStream = new MemoryStream();
