@@ -41,6 +41,10 @@ namespace LuaInterface
 
         readonly Script script = new Script();
 
+        internal readonly Dictionary<Type, LuaClass> classes = new Dictionary<Type, LuaClass>();
+
+        LuaClass current;
+
         /// <summary>
         /// MoonSharp takes the UnityEngine stand-in for Unity and sets itself up for it, with a
         /// print that goes nowhere and a script loader that fails (its message is dropped here);
@@ -53,10 +57,6 @@ namespace LuaInterface
             Script.GlobalOptions.Platform = new DotNetCorePlatformAccessor();
             Console.SetOut(output);
         }
-
-        internal readonly Dictionary<Type, LuaClass> classes = new Dictionary<Type, LuaClass>();
-
-        LuaClass current;
 
         public void BeginClass(Type t, Type baseType, string name)
         {
