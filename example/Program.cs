@@ -29,6 +29,7 @@ public static class Program
     public static LuaManager Start(string dataPath)
     {
         Application.isEditor = false;
+        Application.platform = RuntimePlatform.Android;
         Application.persistentDataPath = dataPath;
         Directory.CreateDirectory(dataPath);
         com.evrotra.game.android.service.ServiceBridge.getInstance().addService("echo", data => data);

@@ -84,6 +84,8 @@ namespace UnityEngine
             }
             clip.SetData(heard, position);
             position += heard.Length;
+            // Recordings don't loop here: a full clip ends the recording, as in Unity.
+            recording = position < clip.samples;
         }
     }
 }

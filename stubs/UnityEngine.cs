@@ -9,6 +9,12 @@ namespace UnityEngine
 {
     public class Object
     {
+        /// <summary>
+        /// The stand-in has one scene, never unloaded, so every object stays anyway.
+        /// </summary>
+        public static void DontDestroyOnLoad(Object target)
+        {
+        }
     }
 
     public class MonoBehaviour : Object
@@ -106,6 +112,13 @@ namespace UnityEngine
         Escape = 27
     }
 
+    public enum RuntimePlatform
+    {
+        LinuxEditor,
+        Android,
+        WebGLPlayer
+    }
+
     public static class Input
     {
         internal static KeyCode[] held = new KeyCode[0];
@@ -127,6 +140,8 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isEditor { get; set; } = true;
+
+        public static RuntimePlatform platform { get; set; }
 
         public static string persistentDataPath { get; set; }
     }

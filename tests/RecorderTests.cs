@@ -63,6 +63,10 @@ public class RecorderTests
 
         Assert.Equal(AudioRecorder.ERR_RECORD_SUCCESS, Record(4));
         Assert.Equal(44 + 3200 * 2, File.ReadAllBytes(path).Length);
+
+        Assert.Equal(AudioRecorder.ERR_RECORD_SUCCESS, Record(260));
+        Assert.Equal(25f, recorder.curAudioLength);
+        Assert.Equal(200000, recorder.getCurrentRecordData().Length);
     }
 
     [Fact]
@@ -84,8 +88,12 @@ public class RecorderTests
         }
 
         string dataPath = Path.Combine(Scene.DataPath, "samples.data");
-        File.Delete(dataPath);
+        string freshPath = Path.Combine(Scene.DataPath, "fresh.data");
+        File.Delete(freshPath);
+        recorder.saveRecordData(freshPath, recorder.getCurrentRecordData());
+        recorder.saveRecordData(dataPath, Enumerable.Range(0, 8000).Select(Signal).ToArray());
         recorder.saveRecordData(dataPath, recorder.getCurrentRecordData());
+        Assert.Equal(File.ReadAllBytes(freshPath), File.ReadAllBytes(dataPath));
         AssertSignal(4000, recorder.loadRecordData(dataPath), 0f);
         AssertSignal(4000, recorder.loadRecordDataFromMem(File.ReadAllBytes(dataPath)), 0f);
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using LuaFramework;
 using PlatformService;
 using PlatformService.Internal;
@@ -50,6 +51,20 @@ public class ServiceBridgeTests
         Assert.Null(reply);
         Host.Frame(0.1f);
         Assert.Equal("n1=ping", reply);
+
+        FieldInfo instance = typeof(ServiceBridgeNative).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic);
+        object android = instance.GetValue(null);
+        instance.SetValue(null, null);
+        Application.platform = RuntimePlatform.WebGLPlayer;
+        try
+        {
+            Assert.IsType<ServiceBridgeNativeNone>(ServiceBridgeNative.getInstance());
+        }
+        finally
+        {
+            Application.platform = RuntimePlatform.Android;
+            instance.SetValue(null, android);
+        }
     }
 
     [Fact]
@@ -60,10 +75,12 @@ public class ServiceBridgeTests
         Scene.Bridge.callServiceResp("r1", "sink", "", (callId, data) => replies.Add(callId + "=" + data));
 
         Scene.Bridge.postServiceResp("r1", "{\"callId\":\"r1\",\"data\":\"done\"}");
+        Scene.Bridge.registerService(new CallbackService("at once", (callId, data) => Scene.Bridge.postServiceResp(callId, "{\"callId\":\"" + callId + "\",\"data\":\"now\"}")));
+        Scene.Bridge.callServiceResp("r2", "at once", "", (callId, data) => replies.Add(callId + "=" + data));
         string again = Scene.Output(() => Scene.Bridge.postServiceResp("r1", "{\"callId\":\"r1\",\"data\":\"again\"}"));
         string unknown = Scene.Output(() => Scene.Bridge.postServiceResp("r9", "{\"callId\":\"r9\",\"data\":\"\"}"));
 
-        Assert.Equal(new[] { "r1=done" }, replies);
+        Assert.Equal(new[] { "r1=done", "r2=now" }, replies);
         Assert.Contains("no service resp callback setup [r1]", again);
         Assert.Contains("no service resp callback setup [r9]", unknown);
     }

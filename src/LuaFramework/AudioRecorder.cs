@@ -43,6 +43,7 @@ namespace LuaFramework
 
         private AudioClip clip;
         private float[] recordData;
+        private bool recordStarted = false;
 
         public bool saveDataToFile { get; set; }
 
@@ -78,20 +79,23 @@ namespace LuaFramework
             // Non-looping capture of at most lengthSec seconds at frequency Hz: 25 s at 8000 Hz
             // gives a 200000-sample clip.
             clip = Microphone.Start(null, false, lengthSec, frequency);
+            recordStarted = true;
 
             return ERR_RECORD_SUCCESS;
         }
 
         public int stopRecord()
         {
-            if (!Microphone.IsRecording(null))
+            if (!recordStarted)
             {
                 return ERR_RECORD_NOT_START;
             }
+            recordStarted = false;
 
-            // Read the position before Microphone.End stops the device. pos counts samples, so
+            // Read the position before Microphone.End stops the device; a capture that reached
+            // lengthSec has stopped by itself with the whole clip filled. pos counts samples, so
             // 2400 samples at 8000 Hz is 0.3 s.
-            int pos = Microphone.GetPosition(null);
+            int pos = Microphone.IsRecording(null) ? Microphone.GetPosition(null) : clip.samples;
             float recordTime = (float)pos / frequency;
 
             Microphone.End(null);
@@ -148,7 +152,7 @@ namespace LuaFramework
 
             Stream srcStream = new MemoryStream(writeBuffer);
 
-            Stream destStream = new FileStream(path, FileMode.OpenOrCreate);
+            Stream destStream = new FileStream(path, FileMode.Create);
 
             CompressUtil.compress(srcStream, destStream);
 
@@ -356,11 +360,7 @@ namespace LuaFramework
 
                 for (int i = 0; i < data.Length; i++)
                 {
-                    if (data[i] == max)
-                    {
-                        data[i] *= nomalPara;
-                        break;
-                    }
+                    data[i] *= nomalPara;
                 }
             }
         }

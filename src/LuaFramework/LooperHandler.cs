@@ -59,11 +59,11 @@ namespace LuaFramework
         }
 
 
-        protected void OnDestory()
+        protected void OnDestroy()
         {
             this._delegate = null;
 
-            Debug.Log("LooperHandler.OnDestory");
+            Debug.Log("LooperHandler.OnDestroy");
         }
     } 	
 } // end of namespace LuaFramework

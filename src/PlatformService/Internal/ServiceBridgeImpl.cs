@@ -36,6 +36,7 @@ namespace PlatformService.Internal
             services = new Dictionary<string, IService>();
             goServiceBridge = new GameObject(NODE_NAME_ServiceBridge);
             goServiceBridge.AddComponent<ServiceBridgeMessager>();
+            GameObject.DontDestroyOnLoad(goServiceBridge);
         }
 
 
@@ -57,13 +58,18 @@ namespace PlatformService.Internal
             }
             IService s;
             services.TryGetValue(serviceId, out s);
+            // A reused callId overwrites the earlier callback; callService stores null, which
+            // handleOnResp treats as no callback. It is stored before the call, as a C# service
+            // may reply within invoke.
             if (s != null)
             {
+                servicesRespCallbacks[callId] = callback;
                 s.invoke(callId, data);
             }
             else {
                 if (ServiceBridgeNative.getInstance().isServiceExist(serviceId))
                 {
+                    servicesRespCallbacks[callId] = callback;
                     ServiceBridgeNative.getInstance().callService(callId, serviceId, data);
                 }
                 else
@@ -73,9 +79,6 @@ namespace PlatformService.Internal
                     throw new Exception("service not found [" + serviceId + "]");
                 }
             }
-            // A reused callId overwrites the earlier callback; callService stores null, which
-            // handleOnResp treats as no callback.
-            servicesRespCallbacks[callId] = callback;
         }
 
         public override void postServiceResp(string callId, string data)

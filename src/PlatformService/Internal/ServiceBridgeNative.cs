@@ -24,9 +24,9 @@ namespace PlatformService.Internal
         {
             if (instance == null)
             {
-                // In the editor no native calls are made; outside the editor the Android bridge is
-                // always used.
-                if (Application.isEditor)
+                // In the editor and on players other than Android, such as web, no native calls are
+                // made; the Android player uses the Android bridge.
+                if (Application.isEditor || Application.platform != RuntimePlatform.Android)
                 {
                     instance = new ServiceBridgeNativeNone();
                 }
