@@ -145,8 +145,7 @@ namespace LuaFramework
 
             for (int i = 0; i < data.Length; i++)
             {
-                float s = data[i];
-                CompressUtil.writeFloat(writeBuffer, index, s);
+                CompressUtil.writeFloat(writeBuffer, index, data[i]);
                 index += 4;
             }
 
@@ -179,9 +178,7 @@ namespace LuaFramework
                 tempReadBuffer[2] = (byte)destStream.ReadByte();
                 tempReadBuffer[3] = (byte)destStream.ReadByte();
 
-                float s = CompressUtil.readFloat(tempReadBuffer, 0);
-
-                recordData[i] = s;
+                recordData[i] = CompressUtil.readFloat(tempReadBuffer, 0);
             }
 
             srcStream.Close();
@@ -209,9 +206,7 @@ namespace LuaFramework
                 tempReadBuffer[2] = (byte)destStream.ReadByte();
                 tempReadBuffer[3] = (byte)destStream.ReadByte();
 
-                float s = CompressUtil.readFloat(tempReadBuffer, 0);
-
-                recordData[i] = s;
+                recordData[i] = CompressUtil.readFloat(tempReadBuffer, 0);
             }
 
             srcStream.Close();
@@ -356,18 +351,18 @@ namespace LuaFramework
 
             if (max > 0.01f)
             {
-                float nomalPara = scaleToMaxSample/max;
+                float scale = scaleToMaxSample/max;
 
                 for (int i = 0; i < data.Length; i++)
                 {
-                    data[i] *= nomalPara;
+                    data[i] *= scale;
                 }
             }
         }
 
 
 
-        #region Ultility
+        #region Utility
 
         private bool checkRecorder()
         {
@@ -387,15 +382,15 @@ namespace LuaFramework
         /// <summary>
         /// Created on first access to Instance.
         /// </summary>
-        private static AudioRecorder _instantce;
+        private static AudioRecorder _instance;
         public static AudioRecorder Instance
         {
             get { 
-                if (_instantce == null)
+                if (_instance == null)
                 { 
-                    _instantce = new AudioRecorder();
+                    _instance = new AudioRecorder();
                 }
-                return _instantce; 
+                return _instance; 
             }
         }
     }
