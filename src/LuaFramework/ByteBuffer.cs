@@ -75,9 +75,9 @@ namespace LuaFramework
         {
 			// Integers go out little-endian, but the float's bytes are reversed first, so on a
 			// little-endian host it lands big-endian: 1.0f is written as 3F 80 00 00.
-			byte[] tt=BitConverter.GetBytes (v);
-            Array.Reverse(tt);
-            writer.Write (BitConverter.ToSingle (tt,0));
+			byte[] temp=BitConverter.GetBytes (v);
+            Array.Reverse(temp);
+            writer.Write (BitConverter.ToSingle (temp,0));
         }
 
         public void WriteDouble(double v)
@@ -175,17 +175,15 @@ namespace LuaFramework
         public string ReadString()
         {
             ushort len = ReadShort();
-            byte[] buffer = new byte[len];
-            buffer = reader.ReadBytes(len);
+            byte[] buffer = reader.ReadBytes(len);
             return Encoding.UTF8.GetString(buffer);
         }
 
         public string ReadStringLen(int len)
         {
-            byte[] buffer = new byte[len];
             // BinaryReader.ReadBytes returns fewer bytes, not an error, when the stream ends
             // early.
-            buffer = reader.ReadBytes(len);
+            byte[] buffer = reader.ReadBytes(len);
             return Encoding.UTF8.GetString(buffer);
         }
     
