@@ -12,16 +12,16 @@ public class LuaFramework_BitOpWrap
 		// BitOp becomes a Lua class with object as its base. The functions below are registered on
 		// it.
 		L.BeginClass(typeof(LuaFramework.BitOp), typeof(object), null);
-		L.RegFunction("band", new LuaCSFunction(LuaFramework_BitOpWrap.band));
-		L.RegFunction("bor", new LuaCSFunction(LuaFramework_BitOpWrap.bor));
-		L.RegFunction("xor", new LuaCSFunction(LuaFramework_BitOpWrap.xor));
-		L.RegFunction("bnot", new LuaCSFunction(LuaFramework_BitOpWrap.bnot));
-		L.RegFunction("lshift", new LuaCSFunction(LuaFramework_BitOpWrap.lshift));
-		L.RegFunction("rshift", new LuaCSFunction(LuaFramework_BitOpWrap.rshift));
-		L.RegFunction("getBit", new LuaCSFunction(LuaFramework_BitOpWrap.getBit));
-		L.RegFunction("toBits", new LuaCSFunction(LuaFramework_BitOpWrap.toBits));
+		L.RegFunction("band", band);
+		L.RegFunction("bor", bor);
+		L.RegFunction("xor", xor);
+		L.RegFunction("bnot", bnot);
+		L.RegFunction("lshift", lshift);
+		L.RegFunction("rshift", rshift);
+		L.RegFunction("getBit", getBit);
+		L.RegFunction("toBits", toBits);
 		// Uses ToLua's generic handler for tostring.
-		L.RegFunction("__tostring", new LuaCSFunction(ToLua.op_ToString));
+		L.RegFunction("__tostring", ToLua.op_ToString);
 		L.EndClass();
 	}
 
@@ -39,10 +39,10 @@ public class LuaFramework_BitOpWrap
 			ToLua.CheckArgsCount(L, 2);
 			// Lua numbers arrive as doubles. The cast drops the fraction toward zero, so 3.7 gives
 			// 3 and -3.7 gives -3. Values outside the int range give an unspecified result.
-			int @int = (int)LuaDLL.luaL_checknumber(L, 1);
-			int int2 = (int)LuaDLL.luaL_checknumber(L, 2);
-			int i = LuaFramework.BitOp.band(@int, int2);
-			LuaDLL.lua_pushinteger(L, i);
+			int arg0 = (int)LuaDLL.luaL_checknumber(L, 1);
+			int arg1 = (int)LuaDLL.luaL_checknumber(L, 2);
+			int o = LuaFramework.BitOp.band(arg0, arg1);
+			LuaDLL.lua_pushinteger(L, o);
 			// Tells Lua that exactly one return value was pushed.
 			result = 1;
 		}
@@ -62,10 +62,10 @@ public class LuaFramework_BitOpWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 2);
-			int @int = (int)LuaDLL.luaL_checknumber(L, 1);
-			int int2 = (int)LuaDLL.luaL_checknumber(L, 2);
-			int i = LuaFramework.BitOp.bor(@int, int2);
-			LuaDLL.lua_pushinteger(L, i);
+			int arg0 = (int)LuaDLL.luaL_checknumber(L, 1);
+			int arg1 = (int)LuaDLL.luaL_checknumber(L, 2);
+			int o = LuaFramework.BitOp.bor(arg0, arg1);
+			LuaDLL.lua_pushinteger(L, o);
 			result = 1;
 		}
 		catch (Exception e)
@@ -82,10 +82,10 @@ public class LuaFramework_BitOpWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 2);
-			int @int = (int)LuaDLL.luaL_checknumber(L, 1);
-			int int2 = (int)LuaDLL.luaL_checknumber(L, 2);
-			int i = LuaFramework.BitOp.xor(@int, int2);
-			LuaDLL.lua_pushinteger(L, i);
+			int arg0 = (int)LuaDLL.luaL_checknumber(L, 1);
+			int arg1 = (int)LuaDLL.luaL_checknumber(L, 2);
+			int o = LuaFramework.BitOp.xor(arg0, arg1);
+			LuaDLL.lua_pushinteger(L, o);
 			result = 1;
 		}
 		catch (Exception e)
@@ -102,9 +102,9 @@ public class LuaFramework_BitOpWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			int @int = (int)LuaDLL.luaL_checknumber(L, 1);
-			int i = LuaFramework.BitOp.bnot(@int);
-			LuaDLL.lua_pushinteger(L, i);
+			int arg0 = (int)LuaDLL.luaL_checknumber(L, 1);
+			int o = LuaFramework.BitOp.bnot(arg0);
+			LuaDLL.lua_pushinteger(L, o);
 			result = 1;
 		}
 		catch (Exception e)
@@ -121,10 +121,10 @@ public class LuaFramework_BitOpWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 2);
-			int @int = (int)LuaDLL.luaL_checknumber(L, 1);
-			int int2 = (int)LuaDLL.luaL_checknumber(L, 2);
-			int i = LuaFramework.BitOp.lshift(@int, int2);
-			LuaDLL.lua_pushinteger(L, i);
+			int arg0 = (int)LuaDLL.luaL_checknumber(L, 1);
+			int arg1 = (int)LuaDLL.luaL_checknumber(L, 2);
+			int o = LuaFramework.BitOp.lshift(arg0, arg1);
+			LuaDLL.lua_pushinteger(L, o);
 			result = 1;
 		}
 		catch (Exception e)
@@ -141,10 +141,10 @@ public class LuaFramework_BitOpWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 2);
-			int @int = (int)LuaDLL.luaL_checknumber(L, 1);
-			int int2 = (int)LuaDLL.luaL_checknumber(L, 2);
-			int i = LuaFramework.BitOp.rshift(@int, int2);
-			LuaDLL.lua_pushinteger(L, i);
+			int arg0 = (int)LuaDLL.luaL_checknumber(L, 1);
+			int arg1 = (int)LuaDLL.luaL_checknumber(L, 2);
+			int o = LuaFramework.BitOp.rshift(arg0, arg1);
+			LuaDLL.lua_pushinteger(L, o);
 			result = 1;
 		}
 		catch (Exception e)
@@ -161,10 +161,10 @@ public class LuaFramework_BitOpWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 2);
-			int @int = (int)LuaDLL.luaL_checknumber(L, 1);
-			int int2 = (int)LuaDLL.luaL_checknumber(L, 2);
-			int i = LuaFramework.BitOp.getBit(@int, int2);
-			LuaDLL.lua_pushinteger(L, i);
+			int arg0 = (int)LuaDLL.luaL_checknumber(L, 1);
+			int arg1 = (int)LuaDLL.luaL_checknumber(L, 2);
+			int o = LuaFramework.BitOp.getBit(arg0, arg1);
+			LuaDLL.lua_pushinteger(L, o);
 			result = 1;
 		}
 		catch (Exception e)
@@ -181,9 +181,9 @@ public class LuaFramework_BitOpWrap
 		try
 		{
 			ToLua.CheckArgsCount(L, 1);
-			int @int = (int)LuaDLL.luaL_checknumber(L, 1);
-			int[] array = LuaFramework.BitOp.toBits(@int);
-			ToLua.Push(L, array);
+			int arg0 = (int)LuaDLL.luaL_checknumber(L, 1);
+			int[] o = LuaFramework.BitOp.toBits(arg0);
+			ToLua.Push(L, o);
 			result = 1;
 		}
 		catch (Exception e)
