@@ -26,8 +26,8 @@ namespace PlatformService.Internal
             string type = dataObject.type;
             string nData = dataObject.data;
             Debug.Log("OnNotification:type="+type+",data="+nData);
-            ServiceBridgeImpl n = (ServiceBridge.getInstance() as ServiceBridgeImpl);
-            n.handleOnNotification(type, nData);
+            ServiceBridgeImpl bridge = ServiceBridge.getInstance() as ServiceBridgeImpl;
+            bridge.handleOnNotification(type, nData);
       
         }
 
@@ -44,8 +44,8 @@ namespace PlatformService.Internal
             string respData = dataObject.data;
             Debug.Log("OnResp:callId=" + callId + ",data=" + respData);
 
-            ServiceBridgeImpl n = (ServiceBridge.getInstance() as ServiceBridgeImpl);
-            n.handleOnResp(callId, respData);
+            ServiceBridgeImpl bridge = ServiceBridge.getInstance() as ServiceBridgeImpl;
+            bridge.handleOnResp(callId, respData);
         }
 
         /// <summary>

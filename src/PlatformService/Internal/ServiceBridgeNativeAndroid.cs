@@ -1,5 +1,4 @@
 using UnityEngine;
-using PlatformService.Internal;
 
 
 namespace PlatformService.Internal
